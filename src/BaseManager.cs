@@ -173,6 +173,8 @@ public class BaseManager : MonoBehaviour {
             elapsed += Time.deltaTime * 2;
             distance += increment;
             image.fillAmount = distance / distanceToGoal;
+            if (distance >= distanceToGoal && !goalReached)
+                OnGoalReached();
             yield return null;
         }
     }

@@ -20,7 +20,10 @@ public class Boss : LightSoul {
         SoundController.Instance.PlaySound("Ok");
 
         if (lives <= 0)
+        {
+            Die();
             return 10;
+        }
 
         return 0;
     }
