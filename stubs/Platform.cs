@@ -138,5 +138,11 @@ namespace UnityEngine
         {
             down.Clear();
         }
+
+        internal static void Clear()
+        {
+            pressed.Clear();
+            down.Clear();
+        }
     }
 }
