@@ -109,7 +109,12 @@ public static class Scenes
 
         GameObject gameOver = Ui("GameOver", hud, 540, 960, 800, 1000);
         GameObject highScoreMessage = Text("HighScoreMessage", gameOver.transform, 540, 1300, "New high score!").gameObject;
+        // The rate menu is a pop-up: Ok and Later both close it.
         GameObject rateMenu = Text("RateMenu", gameOver.transform, 540, 600, "Rate the game?").gameObject;
+        WindowNavigator rateNavigator = Add<WindowNavigator>(rateMenu, ("isPopUp", true), ("onOk", On(() => rateMenu.SetActive(false))),
+            ("onCancel", On(() => rateMenu.SetActive(false))));
+        Button("RateOk", rateMenu.transform, 440, 500, rateNavigator.Ok);
+        Button("RateLater", rateMenu.transform, 640, 500, rateNavigator.Cancel);
         highScoreMessage.SetActive(false);
         rateMenu.SetActive(false);
         GameOverMenu gameOverMenu = Add<GameOverMenu>(gameOver, ("txtPlayerScore", Text("Score", gameOver.transform, 540, 1100, "")),

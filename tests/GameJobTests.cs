@@ -221,6 +221,12 @@ public class GameJobTests : GameTest
         Assert.Null(Find("Settings"));
         Do("key escape");
         Assert.NotNull(Find("Settings"));
+
+        PlayerPrefs.SetInt("RateAttempt", 9);
+        Player.lives = 1;
+        Player.LoseLife();
+        Do("click RateOk");
+        Assert.Null(Find("RateMenu"));
     }
 
     [Fact]
