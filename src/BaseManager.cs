@@ -173,7 +173,8 @@ public class BaseManager : MonoBehaviour {
             elapsed += Time.deltaTime * 2;
             distance += increment;
             image.fillAmount = distance / distanceToGoal;
-            if (distance >= distanceToGoal && !goalReached)
+            // The float sum of the increments may end just under the goal; 0.01 is far below a soul.
+            if (distance >= distanceToGoal - 0.01f && !goalReached)
                 OnGoalReached();
             yield return null;
         }

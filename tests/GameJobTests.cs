@@ -71,10 +71,10 @@ public class GameJobTests : GameTest
         Engine.Run(1.2f);
 
         Assert.Equal("2", Text("Level"));
-        // The skull rose a step for each soul, up to the first goal (3 souls of 21.2) or beyond it;
-        // the marker rose by the next goal (4 souls at level 2).
-        Assert.InRange(int.Parse(Text("Points")), 3, 4);
-        Assert.Equal(int.Parse(Text("Points")) * 21.2f, Find("Skull").transform.position.y, 2);
+        // Exactly the first goal's 3 souls (of 21.2) reach it; the marker rose by the next goal (4
+        // souls at level 2).
+        Assert.Equal("3", Text("Points"));
+        Assert.Equal(3 * 21.2f, Find("Skull").transform.position.y, 2);
         Assert.Equal(7 * 21.2f, Find("GoalMarker").transform.position.y, 2);
         Assert.Equal(21.2f, Field<Material>(Find("Tower").GetComponent<TowerGrowing>(), "fogMaterial").GetFloat("_FogStart"));
         Assert.Contains("plays levelup", output.ToString());
