@@ -109,16 +109,16 @@ public static class Scenes
 
         GameObject gameOver = Ui("GameOver", hud, 540, 960, 800, 1000);
         GameObject highScoreMessage = Text("HighScoreMessage", gameOver.transform, 540, 1300, "New high score!").gameObject;
-        // The rate menu is a pop-up: Ok and Later both close it.
         GameObject rateMenu = Text("RateMenu", gameOver.transform, 540, 600, "Rate the game?").gameObject;
-        WindowNavigator rateNavigator = Add<WindowNavigator>(rateMenu, ("isPopUp", true), ("onOk", On(() => rateMenu.SetActive(false))),
+        GameOverMenu gameOverMenu = Add<GameOverMenu>(gameOver, ("txtPlayerScore", Text("Score", gameOver.transform, 540, 1100, "")),
+            ("txtHighScore", Text("HighScore", gameOver.transform, 540, 1000, "")), ("highScoreMessage", highScoreMessage), ("RateMenu", rateMenu));
+        // The rate menu is a pop-up: Ok records the rating and closes it, Later only closes it.
+        WindowNavigator rateNavigator = Add<WindowNavigator>(rateMenu, ("isPopUp", true), ("onOk", On(() => { gameOverMenu.Rate(); rateMenu.SetActive(false); })),
             ("onCancel", On(() => rateMenu.SetActive(false))));
         Button("RateOk", rateMenu.transform, 440, 500, rateNavigator.Ok);
         Button("RateLater", rateMenu.transform, 640, 500, rateNavigator.Cancel);
         highScoreMessage.SetActive(false);
         rateMenu.SetActive(false);
-        GameOverMenu gameOverMenu = Add<GameOverMenu>(gameOver, ("txtPlayerScore", Text("Score", gameOver.transform, 540, 1100, "")),
-            ("txtHighScore", Text("HighScore", gameOver.transform, 540, 1000, "")), ("highScoreMessage", highScoreMessage), ("RateMenu", rateMenu));
         // The restart button shows when the menu's animation ends.
         GameObject restart = Button("Restart", gameOver.transform, 540, 700, loading.FadeOut).gameObject;
         restart.SetActive(false);

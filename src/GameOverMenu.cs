@@ -54,6 +54,15 @@ public class GameOverMenu : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Records that the player rated the game, so the rate menu does not show again.
+    /// </summary>
+    public void Rate()
+    {
+        PlayerPrefs.SetInt("Rate", 1);
+        PlayerPrefs.Save();
+    }
+
     void CheckForRate()
     {
         if (!PlayerPrefs.HasKey("RateAttempt"))

@@ -125,11 +125,11 @@ public class GameRuleTests : GameTest
         Player.LoseLife();
         Assert.NotNull(Find("RateMenu"));
         Assert.Contains("Ad shown", output.ToString());
+        Do("click RateOk");
 
         Engine.LoadScene("Game");
         Engine.Step(1f / 60);
         PlayerPrefs.SetInt("RateAttempt", 9);
-        PlayerPrefs.SetInt("Rate", 1);
         Player.lives = 1;
         Player.LoseLife();
         Assert.Null(Find("RateMenu"));
