@@ -7,8 +7,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Does the engine's part: registers the scenes, loads Game, then plays the commands read from
-/// standard input, each echoed. An optional argument names the data folder.
+/// Does the engine's part: registers the scenes, loads Game (each load runs a first frame), then
+/// plays the commands read from standard input, each echoed. An optional argument names the data
+/// folder.
 /// </summary>
 public static class Program
 {
@@ -19,7 +20,7 @@ public static class Program
         // Seeded, so that a session typed in advance meets the same souls.
         UnityEngine.Random.InitState(1);
         Scenes.Register();
-        Engine.LoadScene("Game");
+        Load("Game");
         string line;
         while ((line = Console.ReadLine()) != null)
             Execute(line);
@@ -35,7 +36,7 @@ public static class Program
         switch (words[0])
         {
             case "load" when words.Length == 2:
-                Engine.LoadScene(words[1]);
+                Load(words[1]);
                 return;
             case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
                 Engine.Run(seconds);
@@ -58,6 +59,13 @@ public static class Program
                 return;
         }
         Console.WriteLine("Unknown command: " + line.Trim());
+    }
+
+    /// <summary>Loads a scene and runs its first frame, as Unity does before input reaches it.</summary>
+    static void Load(string scene)
+    {
+        Engine.LoadScene(scene);
+        Engine.Step(1f / 60);
     }
 
     /// <summary>Pointer down at the first point, a drag through each next, up at the last, a frame each.</summary>

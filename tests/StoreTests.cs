@@ -70,8 +70,7 @@ public class StoreTests : GameTest
         Assert.NotNull(Find("Equipped"));
         Assert.Contains("\"itemsEquipped\":[false,true,false,false]", Saved);
 
-        Engine.LoadScene("Store");
-        Engine.Step(1f / 60);
+        Do("load Store");
         Assert.Null(Find("Equipped"));
         Assert.NotNull(Find("Equip"));
         Do("click Next");
