@@ -37,6 +37,16 @@ public static class Scenes
         Add<Collider>(skullObject, ("radius", 1f));
         Skull skull = Add<Skull>(skullObject, ("animator", Add<Animator>(skullObject)), ("step", Step));
         Transform center = Obj("Center", skullObject.transform).transform;
+        // The skull's particles: a goal shows their burst for its time.
+        GameObject skullParticles = Obj("SkullParticles", skullObject.transform);
+        Add<ParticleSystem>(skullParticles);
+        GameObject burst = Obj("SkullBurst", skullParticles.transform);
+        SoulParticle soulParticle = Add<SoulParticle>(skullParticles, ("particle", Add<ParticleTime>(burst, ("particles", Add<ParticleSystem>(burst)))));
+        burst.SetActive(false);
+        // A dark soul above and beside the skull: it turns to the skull when the countdown ends.
+        GameObject darkObject = Obj("DarkSoul", null, 15, 15, 0);
+        Add<Rigidbody>(darkObject);
+        DarkSoul dark = Add<DarkSoul>(darkObject, ("target", skullObject.transform), ("speed", 1f));
         Engine.Set(follow, "targetTransform", skullObject.transform);
 
         GameObject towerObject = Obj("Tower");
@@ -80,7 +90,8 @@ public static class Scenes
 
         Add<BaseManager>(Obj("BaseManager"), ("detectionMask", (LayerMask)(1 << DetectionLayer)), ("camera", follow), ("center", center), ("skull", skull),
             ("speedCurve", Curve("Speed", 1, 2, 10, 5)), ("distanceCurve", Curve("Distance", 1, 3, 10, 10)), ("goalPrefab", goal), ("multiplier", 1f),
-            ("image", progress), ("towerGrowing", tower), ("OnGoalReachedEvent", On(() => tower.SetMaterial(Step))), ("radius", 22f));
+            ("image", progress), ("towerGrowing", tower), ("radius", 22f),
+            ("OnGoalReachedEvent", On(() => { tower.SetMaterial(Step); dark.Interact(); soulParticle.EnableParticles(true); })));
 
         var gestures = new List<GestureMain.GestureDefinition>();
         foreach (string name in new[] { "Line", "V", "Circle" })
@@ -101,7 +112,7 @@ public static class Scenes
         GameObject countDown = Ui("CountDown", hud, 540, 960, 1080, 1920);
         TextMeshProUGUI countText = Text("CountDownText", hud, 540, 960, "");
         Add<CountDown>(countDown, ("starting", 3), ("text", countText), ("image", Add<Image>(countDown)), ("canvasGroup", Add<CanvasGroup>(countDown)),
-            ("textCanvasGroup", Add<CanvasGroup>(countText.gameObject)));
+            ("textCanvasGroup", Add<CanvasGroup>(countText.gameObject)), ("OnFinished", On(dark.Initialize)));
 
         CanvasLoading loading = Loading();
         HUDUpdater hudUpdater = hud.GetComponent<HUDUpdater>();

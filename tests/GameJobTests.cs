@@ -275,14 +275,10 @@ public class GameJobTests : GameTest
         Engine.Run(0.6f);
         Assert.Null(Find("Particle"));
 
-        GameObject obj = new GameObject("Spark");
-        GameObject shown = new GameObject("Shown");
-        ParticleTime particle = Engine.Set(shown.AddComponent<ParticleTime>(), "particles", shown.AddComponent<ParticleSystem>());
-        shown.SetActive(false);
-        obj.AddComponent<ParticleSystem>();
-        Engine.Set(obj.AddComponent<SoulParticle>(), "particle", particle).EnableParticles(false);
-        Assert.False(obj.GetComponent<ParticleSystem>().enableEmission);
-        Assert.True(shown.activeSelf);
+        BaseManager.Instance.OnGoalReached();
+        Assert.NotNull(Find("SkullBurst"));
+        Engine.Run(1.1f);
+        Assert.Null(Find("SkullBurst"));
 
         Player.lives = 1;
         Player.LoseLife();
@@ -293,19 +289,17 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J16_ADarkSoulFliesAtItsTargetUntilItInteracts()
+    public void J16_ADarkSoulFliesAtTheSkullAfterTheCountDownUntilTheGoal()
     {
-        GameObject target = new GameObject("Target");
-        target.transform.position = new Vector3(10, 0, 0);
-        GameObject obj = new GameObject("DarkSoul");
-        obj.AddComponent<Rigidbody>();
-        DarkSoul dark = Engine.Set(Engine.Set(obj.AddComponent<DarkSoul>(), "target", target.transform), "speed", 2f);
-        dark.Initialize();
+        Transform dark = Find("DarkSoul").transform;
+        Assert.True(RunUntil(() => Find("CountDown") == null));
+        Vector3 toSkull = Find("Skull").transform.position - dark.position;
+        Assert.Equal(0, Vector3.Distance(toSkull.normalized, dark.forward), 3);
         Engine.Run(1);
+        Assert.Equal(toSkull.magnitude - 1, Vector3.Distance(Find("Skull").transform.position, dark.position), 1);
 
-        Assert.Equal(2, obj.transform.position.x, 1);
-        dark.Interact();
-        Assert.False(obj.activeSelf);
+        BaseManager.Instance.OnGoalReached();
+        Assert.Null(Find("DarkSoul"));
     }
 
     [Fact]
