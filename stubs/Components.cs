@@ -29,7 +29,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
 
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Vector3 position { get { return transform.position; } }
 
         public void MovePosition(Vector3 position)
         {
@@ -53,7 +53,7 @@ namespace UnityEngine
         public float aspect = 9f / 16;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
-        public static Camera main { get { return Engine.Live<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
+        public static Camera main { get { return Engine.Live<Camera>().FirstOrDefault(c => c.gameObject.CompareTag("MainCamera")); } }
 
         public Vector3 ViewportToWorldPoint(Vector3 viewport)
         {
@@ -111,11 +111,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool enableEmission = true;
-        public bool isPlaying;
 
         public void Play()
         {
-            isPlaying = true;
         }
     }
 
@@ -269,7 +267,7 @@ namespace UnityEngine
 
     public static class Gizmos
     {
-        public static Color color { get; set; }
+        public static Color color { set { } }
 
         public static void DrawWireSphere(Vector3 center, float radius)
         {

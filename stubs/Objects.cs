@@ -8,10 +8,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        string objectName;
         internal bool destroyed;
 
-        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public string name { get; set; }
 
         public static implicit operator bool(Object obj)
         {
@@ -170,16 +169,9 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
 
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
         }
 
         internal virtual void Activated()
@@ -264,7 +256,6 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject
         {
             T instance = (T)Activator.CreateInstance(typeof(T), true);
-            instance.name = typeof(T).Name;
             Engine.Serializer.Initialize(instance);
             return instance;
         }
@@ -286,11 +277,7 @@ namespace UnityEngine
             set { local = parentTransform is null ? value : value - parentTransform.position; }
         }
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         internal Transform Root { get { return parentTransform is null ? this : parentTransform.Root; } }
 
@@ -367,10 +354,9 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta;
 
-        public Rect rect { get { return new Rect(0, 0, sizeDelta.x, sizeDelta.y); } }
+        public Rect rect { get { return new Rect { width = sizeDelta.x }; } }
     }
 
-    [AttributeUsage(AttributeTargets.All)]
     public sealed class SerializeField : Attribute
     {
     }

@@ -59,9 +59,9 @@ namespace UnityEngine
             return Values.ContainsKey(key);
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key)
         {
-            return Values.TryGetValue(key, out int value) ? value : defaultValue;
+            return Values.TryGetValue(key, out int value) ? value : 0;
         }
 
         public static void SetInt(string key, int value)
@@ -108,7 +108,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
