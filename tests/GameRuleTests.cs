@@ -127,8 +127,7 @@ public class GameRuleTests : GameTest
         Assert.Contains("Ad shown", output.ToString());
         Do("click RateOk");
 
-        Engine.LoadScene("Game");
-        Engine.Step(1f / 60);
+        Do("load Game");
         PlayerPrefs.SetInt("RateAttempt", 9);
         Player.lives = 1;
         Player.LoseLife();
@@ -144,8 +143,7 @@ public class GameRuleTests : GameTest
         Do("stroke SoundSwitch 540,800 300,800");
         Engine.Reset();
         Application.persistentDataPath = data;
-        Engine.LoadScene("Game");
-        Engine.Step(1f / 60);
+        Do("load Game");
         SoundController.Instance.PlaySound("Ok");
         Do("key escape");
         Engine.Step(1f / 60);

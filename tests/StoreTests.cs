@@ -103,8 +103,7 @@ public class StoreTests : GameTest
         Assert.NotNull(Find("Equipped"));
 
         File.WriteAllText(Path.Combine(data, "Store.dat"), "{\"itemsNames\":[\"Bone\",\"Golden\"],\"itemsPurchased\":[true,true],\"itemsEquipped\":[false,true]}");
-        Engine.LoadScene("Store");
-        Engine.Step(1f / 60);
+        Do("load Store");
         Do("click Next");
         Assert.NotNull(Find("Purchase"));
     }
