@@ -42,6 +42,11 @@ public class CanvasLoading : MonoBehaviour {
         OnFadeIn.Invoke();
     }
 
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
 
     /// <summary>
     /// Stays off while fading out, so a load does not restart the animation.

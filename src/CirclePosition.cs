@@ -19,13 +19,14 @@ public class CirclePosition : MonoBehaviour {
     /// </summary>
     void Awake()
     {
-        Destroy(this);
+        if (Application.isPlaying)
+            Destroy(this);
     }
 
     // Update is called once per frame
     void Update () {
         Vector2 newPos = Vector2.zero;
-        if (center)
+        if (center && rect)
         {
             // 57.2958 is degrees per radian. The negated angle turns positive angles clockwise.
             newPos.x = Mathf.Cos(-angle / 57.2958f) * radius + center.localPosition.x;

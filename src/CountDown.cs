@@ -32,6 +32,11 @@ public class CountDown : MonoBehaviour
     {
         SceneManager.sceneLoaded += SceneLoaded;
     }
+
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= SceneLoaded;
+    }
     // Start is called before the first frame update
     void Start()
     {

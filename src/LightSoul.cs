@@ -47,6 +47,8 @@ public class LightSoul : MonoBehaviour {
 
         this.generator = generator;
 
+        colorIndex = SessionManager.Instance.GetActualIndex ( );
+
         GestureMain.GestureDefinition gestureDefinition = GestureMain.Instance.getGesture ( );
 
         actualSoulIndex = SessionManager.Instance.GetRandomSoulIndex ( );

@@ -175,7 +175,7 @@ public class SoundController : MonoBehaviour {
                         // in starting at 1 s.
                         StartCoroutine(transition(mainMusic, 1,0,0));
                         AudioClip clip = music[index].GetSound();
-                        mainMusic.clip = clip;
+                        mainMusic.loop = loop;
                         StartCoroutine(ChangeClip(mainMusic, 1, clip));
                         StartCoroutine(transition(mainMusic, 0, 1,1));
                     }

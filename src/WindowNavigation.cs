@@ -38,12 +38,12 @@ public class WindowNavigation : MonoBehaviour
 
 	}
 
-	public void removeNavigator()
+	public void removeNavigator(WindowNavigator navigator)
 	{
 		if (navigatorStack.Count > 0)
 		{
-			// Removes the front entry, whichever navigator calls.
-			navigatorStack.RemoveAt(0);
+			// Removes the calling navigator's entry.
+			navigatorStack.Remove(navigator);
 		}
 		else
 		{
@@ -56,8 +56,8 @@ public class WindowNavigation : MonoBehaviour
 		while (true)
 		{
 
-			// Escape reaches only the first navigator, so the stack must not be empty here.
-			if (Input.GetKeyDown(KeyCode.Escape))
+			// Escape reaches only the first navigator, when there is one.
+			if (Input.GetKeyDown(KeyCode.Escape) && navigatorStack.Count > 0)
 			{
 				navigatorStack[0].OnBackButton();
 			}
@@ -77,11 +77,11 @@ public class WindowNavigation : MonoBehaviour
 		instance.addNavigator(navigator, isMain);
 	}
 
-	public static void RemoveNavigator()
+	public static void RemoveNavigator(WindowNavigator navigator)
 	{
 		if (instance)
 		{
-			instance.removeNavigator();
+			instance.removeNavigator(navigator);
 		}
 	}
 

@@ -20,11 +20,17 @@ public class WindowNavigator : MonoBehaviour
     }
 
     /// <summary>
-    /// Registers again on every enable. Only pop-ups remove themselves, on Cancel.
+    /// Registers again on every enable and leaves the stack on disable; pop-ups also leave it on
+    /// Cancel.
     /// </summary>
     void OnEnable()
     {
         WindowNavigation.AddNavigator(this, isMain);
+    }
+
+    void OnDisable()
+    {
+        WindowNavigation.RemoveNavigator(this);
     }
 
     /// <summary>
@@ -39,7 +45,7 @@ public class WindowNavigator : MonoBehaviour
     public void RemoveFromNavigator()
     {
         started = false;
-        WindowNavigation.RemoveNavigator();
+        WindowNavigation.RemoveNavigator(this);
     }
 
     public void Ok()

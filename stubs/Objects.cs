@@ -192,6 +192,8 @@ namespace UnityEngine
             get { return isEnabled; }
             set
             {
+                if (destroyed)
+                    throw new InvalidOperationException(GetType().Name + " was destroyed but is still used");
                 if (isEnabled == value)
                     return;
                 isEnabled = value;

@@ -24,6 +24,9 @@ namespace UnityEngine
             }
             set { path = value; }
         }
+
+        /// <summary>The stand-in runs only in play mode.</summary>
+        public static bool isPlaying { get { return true; } }
     }
 
     /// <summary>Integer settings kept in PlayerPrefs.txt under persistentDataPath, read at first use.</summary>

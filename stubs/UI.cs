@@ -156,7 +156,15 @@ namespace UnityEngine.SceneManagement
 
         internal static void RaiseLoaded(Scene scene)
         {
-            sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
+            // As in the engine, an exception is logged and skips the handlers after it.
+            try
+            {
+                sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
         }
 
         internal static void Clear()

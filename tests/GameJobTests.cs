@@ -23,6 +23,8 @@ public class GameJobTests : GameTest
     [Fact]
     public void J2_DrawingTheSymbolObtainsTheSoul()
     {
+        // A session whose current index is not 0.
+        Engine.Set(SessionManager.Instance, "actualIndex", 1);
         LightSoul soul = NextSoul();
         Draw(SymbolOf(soul));
         Engine.Run(1.5f);
@@ -227,6 +229,8 @@ public class GameJobTests : GameTest
         Player.LoseLife();
         Do("click RateOk");
         Assert.Null(Find("RateMenu"));
+        Do("key escape");
+        Assert.Null(Find("Settings"));
     }
 
     [Fact]
@@ -248,6 +252,8 @@ public class GameJobTests : GameTest
         Engine.Run(0.5f);
         Assert.True(fadedIn);
         Assert.Equal(2, Object.FindObjectsOfType<DontDestroy>().Length);
+        Do("load Store");
+        Assert.Equal("In", Find("CanvasLoading").GetComponent<Animator>().state);
     }
 
     [Fact]

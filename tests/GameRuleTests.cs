@@ -170,4 +170,16 @@ public class GameRuleTests : GameTest
         Do("key escape");
         Assert.Null(Find("Settings"));
     }
+
+    [Fact]
+    public void EscapeOnAnEmptyStackLeavesTheBackButtonWorking()
+    {
+        Engine.Step(1f / 60);
+        GameObject navigation = Find("Navigation");
+        navigation.SetActive(false);
+        Do("key escape");
+        navigation.SetActive(true);
+        Do("key escape");
+        Assert.NotNull(Find("Settings"));
+    }
 }
