@@ -19,14 +19,14 @@ public class StoreSaver {
     public List<bool> itemsPurchased = new List<bool>();
     public List<bool> itemsEquipped = new List<bool>();
 
-    public void Prepare(StoreDataBase databaase)
+    public void Prepare(StoreDataBase database)
     {
         itemsNames.Clear();
         itemsPurchased.Clear();
         itemsEquipped.Clear();
-        for (int i = 0; i < (databaase.skins.Count + databaase.hats.Count); i++)
+        for (int i = 0; i < (database.skins.Count + database.hats.Count); i++)
         {
-            StoreItem item = databaase.GetItem(i);
+            StoreItem item = database.GetItem(i);
             itemsNames.Add(item.name);
             // Always-purchased items are saved as purchased.
             itemsPurchased.Add(item.purchased||item.alwaysPurchased);
