@@ -142,7 +142,6 @@ public class BaseManager : MonoBehaviour {
         // value 10 gives 0.45, which is 60 steps of 0.0075 at 60 fps. The points added total the
         // same 0.45.
         float amount = (value * scale) * Time.deltaTime;
-        float realAmount = (value) * Time.deltaTime;
 
         if (OnStartMovingUp != null)
             OnStartMovingUp(center.position);

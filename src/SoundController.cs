@@ -198,10 +198,9 @@ public class SoundController : MonoBehaviour {
 
             int index = music.FindIndex(x => x.tag.CompareTo(tag) == 0);
             if (index >= 0) {
-                AudioSource audioSource = secondaryMusic;
-                audioSource.loop = loop;
-                audioSource.clip = music[index].GetSound();
-                audioSource.Play();
+                secondaryMusic.loop = loop;
+                secondaryMusic.clip = music[index].GetSound();
+                secondaryMusic.Play();
             }
             // Ducks main music to 0, raises the secondary from 0.3 to 1, and brings main back
             // after 5 s.
