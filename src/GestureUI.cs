@@ -22,7 +22,6 @@ public class GestureUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
     public event PointerUp OnDragFinished;
 
     // Start is called before the first frame update
-    [SerializeField]
     void Start()
     {
         buttonsContainer.gameObject.SetActive(false);
