@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One short test a job of the Game scene (J1–J16, J22).</summary>
+/// <summary>One short test a job of the Game scene and of CirclePosition.</summary>
 public class GameJobTests : GameTest
 {
     [Fact]
-    public void J1_SoulsSpawnWithASymbolAndASpriteAndFlyAtTheLevelsSpeed()
+    public void SoulsSpawnWithASymbolAndASpriteAndFlyAtTheLevelsSpeed()
     {
         LightSoul soul = NextSoul();
         Vector3 skull = Find("Skull").transform.position;
@@ -21,7 +21,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J2_DrawingTheSymbolObtainsTheSoul()
+    public void DrawingTheSymbolObtainsTheSoul()
     {
         // A session whose current index is not 0.
         Engine.Set(SessionManager.Instance, "actualIndex", 1);
@@ -38,7 +38,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J3_ReleasingOverASymbolButtonMatchesThatSymbol()
+    public void ReleasingOverASymbolButtonMatchesThatSymbol()
     {
         Engine.Step(1f / 60);
         Do("click ButtonsMode");
@@ -58,7 +58,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J4_AFullBarRaisesTheLevelOnce()
+    public void AFullBarRaisesTheLevelOnce()
     {
         LightSoul[] flying = null;
         for (int i = 0; i < 10 && Player.level < 2; i++)
@@ -84,7 +84,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J5_ASoulReachingTheSkullCostsALife()
+    public void ASoulReachingTheSkullCostsALife()
     {
         Assert.True(RunUntil(() => Player.lives < 3));
         float cameraX = Find("MainCamera").transform.position.x;
@@ -102,7 +102,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J6_AtNoLivesTheGameEndsShowsTheScoresAndRestarts()
+    public void AtNoLivesTheGameEndsShowsTheScoresAndRestarts()
     {
         PlayerPrefs.SetInt("HighScore", 5);
         Engine.LoadScene("Game");
@@ -123,7 +123,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J7_TheBossScoresOnlyAtItsLastMatch()
+    public void TheBossScoresOnlyAtItsLastMatch()
     {
         Find("SoulGenerator").SetActive(false);
         Engine.Step(1f / 60);
@@ -142,7 +142,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J8_TheHudFollowsThePlayersEvents()
+    public void TheHudFollowsThePlayersEvents()
     {
         Engine.Step(1f / 60);
         Player.AddCoins(4);
@@ -158,7 +158,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J9_TheCountDownCountsTwoSecondsANumberThenHides()
+    public void TheCountDownCountsTwoSecondsANumberThenHides()
     {
         Assert.Equal("3", Text("CountDownText"));
         Engine.Run(2.1f);
@@ -169,7 +169,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J10_TheCameraFollowsTheSkullAndAShakeSettles()
+    public void TheCameraFollowsTheSkullAndAShakeSettles()
     {
         Engine.Step(1f / 60);
         Find("Skull").GetComponent<Skull>().GoUp(1);
@@ -183,7 +183,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J11_SoundsMusicAndTheirSwitches()
+    public void SoundsMusicAndTheirSwitches()
     {
         Engine.Step(1f / 60);
         SoundController.Instance.PlaySound("Laugh", 0.2f);
@@ -214,7 +214,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J12_EscapeReachesTheFrontWindow()
+    public void EscapeReachesTheFrontWindow()
     {
         Engine.Step(1f / 60);
         Do("key escape");
@@ -234,7 +234,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J13_TheLoadingFadeReloadsAndDontDestroyKeepsItsObject()
+    public void TheLoadingFadeReloadsAndDontDestroyKeepsItsObject()
     {
         Engine.Step(1f / 60);
         Assert.Equal("In", Find("CanvasLoading").GetComponent<Animator>().state);
@@ -257,7 +257,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J14_ButtonsMoveClickAndAGroupKeepsOnePressed()
+    public void ButtonsMoveClickAndAGroupKeepsOnePressed()
     {
         Engine.Step(1f / 60);
         Do("enter ButtonsMode");
@@ -273,7 +273,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J15_SmallEffects()
+    public void SmallEffects()
     {
         LightSoul soul = NextSoul();
         Draw(SymbolOf(soul));
@@ -295,7 +295,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J16_ADarkSoulFliesAtTheSkullAfterTheCountDownUntilTheGoal()
+    public void ADarkSoulFliesAtTheSkullAfterTheCountDownUntilTheGoal()
     {
         Transform dark = Find("DarkSoul").transform;
         Assert.True(RunUntil(() => Find("CountDown") == null));
@@ -309,7 +309,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void J22_CirclePositionRemovesItselfInPlayMode()
+    public void CirclePositionRemovesItselfInPlayMode()
     {
         GameObject obj = new GameObject("Circle");
         obj.AddComponent<CirclePosition>();

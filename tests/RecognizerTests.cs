@@ -21,7 +21,7 @@ public class RecognizerTests
     }
 
     [Fact]
-    public void J21_ClassifyPicksTheDrawnShapeAndAnEmptySetGivesNoMatch()
+    public void ClassifyPicksTheDrawnShapeAndAnEmptySetGivesNoMatch()
     {
         Result v = PointCloudRecognizer.Classify(Stroke(0, 90, 30, 0, 60, 90), Templates());
         Result circle = PointCloudRecognizer.Classify(Stroke(100, 500, 171, 571, 200, 600, 271, 571, 300, 500, 271, 429, 200, 400, 129, 429, 100, 500), Templates());

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The Store scene's jobs (J17–J20), then the store's rules.</summary>
+/// <summary>The Store scene's jobs, then the store's rules.</summary>
 public class StoreTests : GameTest
 {
     public StoreTests() : base("Store")
@@ -21,7 +21,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void J17_NextAndPrevPreviewSkinsThenHats()
+    public void NextAndPrevPreviewSkinsThenHats()
     {
         Start(0);
         Assert.Equal("Bone", Text("ItemName"));
@@ -42,7 +42,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void J18_APurchaseTakesItsCostOnlyWithEnoughCoins()
+    public void APurchaseTakesItsCostOnlyWithEnoughCoins()
     {
         Start(25);
         Do("click Next");
@@ -61,7 +61,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void J19_OneEquippedItemACategoryIsSavedAndLoaded()
+    public void OneEquippedItemACategoryIsSavedAndLoaded()
     {
         Start(20);
         Do("click Next");
@@ -79,7 +79,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void J20_AnAdRewardGivesTenCoinsThatFlyToTheCounter()
+    public void AnAdRewardGivesTenCoinsThatFlyToTheCounter()
     {
         Start(1);
         Do("click AdReward");
