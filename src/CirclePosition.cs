@@ -28,9 +28,9 @@ public class CirclePosition : MonoBehaviour {
         Vector2 newPos = Vector2.zero;
         if (center && rect)
         {
-            // 57.2958 is degrees per radian. The negated angle turns positive angles clockwise.
-            newPos.x = Mathf.Cos(-angle / 57.2958f) * radius + center.localPosition.x;
-            newPos.y = Mathf.Sin(-angle / 57.2958f) * radius + center.localPosition.y;
+            // The negated angle turns positive angles clockwise.
+            newPos.x = Mathf.Cos(-angle / Mathf.Rad2Deg) * radius + center.localPosition.x;
+            newPos.y = Mathf.Sin(-angle / Mathf.Rad2Deg) * radius + center.localPosition.y;
             newPos += offset;
             // Places rect on the radius to measure it in world units; the position is overwritten
             // below.
